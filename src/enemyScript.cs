@@ -72,7 +72,7 @@ public class enemyScript : MonoBehaviour
 		t = UnityEngine.Random.Range(0, 9);
 		if (t >= 1)
 		{
-			if (t <= 8)
+			if (t <= 7)
 			{
 				if (((UnityEngine.Object) boxf) == ((UnityEngine.Object) null))
 				{

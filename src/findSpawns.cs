@@ -15,6 +15,17 @@ public static UnityEngine.Vector3 spawnPosition;
 private float closest;
 
 	/// <summary>
+	/// Fills the list from the objects tagged "Respawn", after the origin in slot 0.
+	/// </summary>
+	public void Awake(){
+		gameobjs = GameObject.FindGameObjectsWithTag("Respawn");
+		for(int i = 0; i < gameobjs.Length; i++){
+			where = gameobjs[i].transform;
+			spawnsArray[i + 1] = where.position;
+		}
+	}
+
+	/// <summary>
 	/// Picks the closest spawn more than 15 units away; if none lies between 15 and 200, index 0 is
 	/// kept.
 	/// </summary>

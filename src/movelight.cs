@@ -28,9 +28,8 @@ public class movelight : MonoBehaviour
         }
     }
 
-    public virtual void Main()
+    public virtual void Awake()
     {
-        // Main is not a Unity message here, so start stays 0 unless something calls it.
         start = transform.position.x;
     }
 }

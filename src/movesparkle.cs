@@ -27,9 +27,8 @@ public class movesparkle : MonoBehaviour
         }
     }
 
-    public virtual void Main()
+    public virtual void Awake()
     {
-        // start stays 0 unless this is called.
         start = transform.position.z;
     }
 }

@@ -36,7 +36,7 @@ public class rotateLeft : MonoBehaviour
         }
     }
 
-    public virtual void Main()
+    public virtual void Awake()
     {
         curEuler = transform.eulerAngles;
     }

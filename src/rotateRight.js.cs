@@ -35,7 +35,7 @@ public class rotateRight : MonoBehaviour
         }
     }
 
-    public virtual void Main()
+    public virtual void Awake()
     {
         curEuler = transform.eulerAngles;
     }

@@ -298,8 +298,6 @@ public class zombieChase2 : MonoBehaviour
 				gameMaster other = (gameMaster)FindObjectOfType(typeof(gameMaster));
 				other.NewSpawnPoint(typeof(Vector3), Zombnum);
 				spawnPos = gameMaster.spawnPosition;
-				// Vector3.forward as a spawn result gives 100 to 149 HP, but the else branch below
-				// then runs too and overwrites it with 50 to 99.
 				if (spawnPos == Vector3.forward)
 				{
 					hpoints = UnityEngine.Random.Range(100, 150);
@@ -308,7 +306,7 @@ public class zombieChase2 : MonoBehaviour
 					spawnPos.z = spawnPos.z + Zombnum * 0.3f;
 					transform.position = spawnPos;
 				}
-				if (spawnPos == Vector3.zero)
+				else if (spawnPos == Vector3.zero)
 				{
 					canRespawn = false;
 				}

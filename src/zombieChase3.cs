@@ -277,8 +277,6 @@ using System.Collections;
 			other.NewSpawnPoint(typeof(Vector3),Zombnum);
 			spawnPos = gameMaster.spawnPosition;
 			
-			// A Vector3.forward spawn sets tougher health (100..149); it is then offset again by
-			// the branch below, since forward is not zero.
 			if(spawnPos == Vector3.forward){
 				hpoints = Random.Range(100,150);
 				// Offsets each zombie along z by its number, e.g. 3 * 0.3 = 0.9, so zombies
@@ -289,7 +287,7 @@ using System.Collections;
 			
 			// A Vector3.zero spawn position means no respawn; canRespawn false stops FixedUpdate
 			// for good.
-			if(spawnPos == Vector3.zero){
+			else if(spawnPos == Vector3.zero){
 				canRespawn = false;
 			}else{
 				hpoints = Random.Range(50,100);

@@ -267,7 +267,7 @@ public class zombieChase5 : MonoBehaviour {
 
 				}
 				// someone is really close to it
-				if(spawnPos == Vector3.zero){ 
+				else if(spawnPos == Vector3.zero){ 
 					canRespawn = false;
 				}else{ // new spawn set zombie 
 					hpoints = Random.Range(50, 100);

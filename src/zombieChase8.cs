@@ -277,8 +277,6 @@ using System.Collections;
 					
 					spawnPos = gameMaster.spawnPosition;
 					
-				// Vector3.forward from the game manager gives 100..149 hit points. Because that
-				// value is not zero, the else branch below then replaces it with 50..99.
 				if (spawnPos == Vector3.forward)
 					{
 						hpoints = UnityEngine.Random.Range(100, 150);
@@ -288,7 +286,7 @@ using System.Collections;
 						transform.position = spawnPos;
 					}
 				
-				if (spawnPos == Vector3.zero)
+				else if (spawnPos == Vector3.zero)
 					{
 						canRespawn = false;
 					}

@@ -233,16 +233,13 @@ public class zombieChase9 : MonoBehaviour
 				gameMaster master = (gameMaster)FindObjectOfType(typeof(gameMaster));
 				master.NewSpawnPoint(typeof(Vector3), Zombnum);
 				spawnPos = gameMaster.spawnPosition;
-				// A spawnPosition of Vector3.forward gives 100 to 149 health, then still falls
-				// into the else branch below and is overwritten with 50 to 99 and offset again, so
-				// z ends 2 * 9 * 0.3 = 5.4 past it.
 				if (spawnPos == Vector3.forward) {
 					hpoints = UnityEngine.Random.Range(100, 150);
 					spawnPos.z = spawnPos.z + Zombnum * 0.3f;
 					transform.position = spawnPos;
 				}
 				// Vector3.zero from gameMaster stops FixedUpdate for good.
-				if (spawnPos == Vector3.zero) {
+				else if (spawnPos == Vector3.zero) {
 					canRespawn = false;
 				} else {
 					hpoints = UnityEngine.Random.Range(50, 100);

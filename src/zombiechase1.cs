@@ -317,8 +317,7 @@ public class zombieChase1 : MonoBehaviour
 				gameMaster _gameMaster = (gameMaster)UnityEngine.Object.FindObjectOfType(typeof(gameMaster));
 				_gameMaster.NewSpawnPoint(typeof(Vector3), Zombnum);
 				spawnPos = gameMaster.spawnPosition;
-				// Each spawn check may set the position again; a zero vector marks that no spawn
-				// point is left.
+				// A zero vector marks that no spawn point is left.
 				if (spawnPos == Vector3.forward)
 				{
 					hpoints = UnityEngine.Random.Range(100, 150);
@@ -327,14 +326,14 @@ public class zombieChase1 : MonoBehaviour
 					spawnPos.z += (float)Zombnum * 0.3f;
 					transform.position = spawnPos;
 				}
-				if (spawnPos == Vector3.zero)
+				else if (spawnPos == Vector3.zero)
 				{
 					canRespawn = false;
 				}
 				else
 				{
 					hpoints = UnityEngine.Random.Range(50, 100);
-					spawnPos.z += Zombnum;
+					spawnPos.z += (float)Zombnum * 0.3f;
 					transform.position = spawnPos;
 				}
 			}

@@ -321,7 +321,7 @@ public class zombieChase6 : MonoBehaviour
 				}
 				// A zero spawn point stops this zombie for good, since FixedUpdate returns early
 				// once canRespawn is false.
-				if (spawnPos == Vector3.zero)
+				else if (spawnPos == Vector3.zero)
 				{
 					canRespawn = false;
 				}
