@@ -25,13 +25,13 @@ static class Game
         enemyScript.EnemyisZapped = false;
         Engine.Sounds.Clear();
         Scenes.Load(scene);
-        Engine.Frame(Scenes.Step);
     }
 
-    /// <summary>Loads a map and clicks "ok" on its intro box.</summary>
+    /// <summary>Loads a map, wakes it and clicks "ok" on its intro box.</summary>
     public static GameObject Play(int map)
     {
         Load("map" + map);
+        Engine.Frame(Scenes.Step);
         Click("ok");
         Engine.Frame(Scenes.Step);
         return GameObject.Find("Player");
@@ -59,4 +59,26 @@ static class Game
     public static string Texts() => string.Join("|", Engine.Drawn.Select(d => d.text));
 
     public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+    public static int Count(string sound) => Engine.Sounds.Count(s => s == sound);
+
+    /// <summary>A box collider with a probe, for what a test places in the scene.</summary>
+    public static Probe Target(string name, Vector3 at, Vector3 size)
+    {
+        GameObject g = new GameObject(name);
+        g.transform.position = at;
+        g.AddComponent<BoxCollider>().size = size;
+        return g.AddComponent<Probe>();
+    }
+}
+
+/// <summary>Records the damage sent to its object and calls back from Start.</summary>
+public class Probe : MonoBehaviour
+{
+    public readonly System.Collections.Generic.List<Vector3> damage = new System.Collections.Generic.List<Vector3>();
+    public System.Action started;
+
+    void Start() => started?.Invoke();
+
+    void ApplyDamage(Vector3 info) => damage.Add(info);
 }

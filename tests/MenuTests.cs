@@ -9,6 +9,7 @@ public class MenuTests
     public void MainMenu_ArrowsPageWithWrapAroundAndPlayAsksForMap1()
     {
         Game.Load("mainmenu");
+        Game.Run(Scenes.Step);
         Assert.Equal("backpic", Engine.Drawn[0].text);
         Assert.Contains("Prepare to face Zombies", Game.Texts());
         Game.ClickAt(Right, Arrows);
@@ -27,5 +28,21 @@ public class MenuTests
         Game.Run(Scenes.Step);
         Game.Click("play");
         Assert.Equal("map1", Engine.LevelRequested);
+    }
+}
+
+public class EndMenuTests
+{
+    [Fact]
+    public void EndMenu_MainMenuLoadsMainMenuAndQuitShowsQuitPictureAndMutes()
+    {
+        Game.Load("endmenu");
+        Game.Run(Scenes.Step);
+        Game.Click("main menu");
+        Assert.Equal("mainmenu", Engine.LevelRequested);
+        Game.Click("quit");
+        Game.Run(Scenes.Step);
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal("quitpic", Assert.Single(Engine.Drawn).text);
     }
 }
