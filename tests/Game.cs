@@ -43,6 +43,12 @@ static class Game
             Engine.Frame(Scenes.Step);
     }
 
+    public static void Press(string key)
+    {
+        Engine.Press(key);
+        Engine.Frame(Scenes.Step);
+    }
+
     public static void ClickAt(float x, float y)
     {
         Engine.Click(x, y);

@@ -25,9 +25,9 @@ public class LevelTests
     public void Hud_DrawsLogoAmmoHealthProgressTaskBatteryAndDamageFlash()
     {
         GameObject player = Game.Play(4);
-        Engine.Press("3");
+        Game.Press("3");
         Game.Run(0.1f);
-        Engine.Press("f");
+        Game.Press("f");
         player.SendMessage("PlayerDamage", 10);
         Game.Run(Scenes.Step);
         string[] expected =
@@ -52,7 +52,7 @@ public class LevelTests
         Game.Run(10.5f);
         Assert.Equal(88.95f, PlayerGUI.health, 0.01);
         Assert.Equal(3, Game.Count("s_pain"));
-        Engine.Press("f");
+        Game.Press("f");
         Game.Run(5f);
         Assert.True(guncontrol.drawLight);
         Assert.Equal(99f, PlayerGUI.batteryLeft, 0.05);
@@ -66,13 +66,13 @@ public class LevelTests
     public void PauseAndQuit_EscapePausesOkResumesQuitShowsPictureAndMutes()
     {
         Game.Play(1);
-        Engine.Press("escape");
+        Game.Press("escape");
         Game.Run(Scenes.Step);
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("Game is now paused", Game.Texts());
         Game.Click("ok");
         Assert.Equal(1f, Time.timeScale);
-        Engine.Press("escape");
+        Game.Press("escape");
         Game.Run(Scenes.Step);
         Game.Click("quit");
         Game.Run(Scenes.Step);
