@@ -130,7 +130,7 @@ namespace UnityEngine
             foreach (Routine r in routines.ToList())
                 if (!Live(r.owner, false))
                     routines.Remove(r);
-                else if (frame >= r.frame && now >= r.until - 1e-9 && !Step(r))
+                else if (frame >= r.frame && now >= r.until - 1e-5 && !Step(r))
                     routines.Remove(r);
             Drawn.Clear();
             foreach (MonoBehaviour b in Behaviours())

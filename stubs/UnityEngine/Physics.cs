@@ -50,28 +50,30 @@ namespace UnityEngine
 
         internal override Vector3 Size() => new Vector3(2f * radius, height, 2f * radius);
 
-        /// <summary>Moves across the ground at the given speed, stopping short of a solid collider in the way.</summary>
+        /// <summary>Moves across the ground at the given speed, sliding along and stopping short of solid colliders in the way.</summary>
         public bool SimpleMove(Vector3 speed)
         {
             Vector3 step = new Vector3(speed.x, 0f, speed.z) * Time.deltaTime;
             List<Collider> solids = Physics.Colliders()
                 .Where(c => !c.isTrigger && !c.transform.IsUnder(transform) && !Overlaps(c, Vector3.zero)).ToList();
-            float part = 1f;
-            if (solids.Any(c => Overlaps(c, step)))
+            Vector3 moved = Vector3.zero;
+            foreach (Vector3 part in new[] { new Vector3(step.x, 0f, 0f), new Vector3(0f, 0f, step.z) })
             {
                 float lo = 0f, hi = 1f;
-                for (int i = 0; i < 12; i++)
+                if (!solids.Any(c => Overlaps(c, moved + part)))
+                    lo = 1f;
+                for (int i = 0; i < 12 && lo < 1f; i++)
                 {
                     float mid = (lo + hi) / 2f;
-                    if (solids.Any(c => Overlaps(c, step * mid)))
+                    if (solids.Any(c => Overlaps(c, moved + part * mid)))
                         hi = mid;
                     else
                         lo = mid;
                 }
-                part = lo;
+                moved += part * lo;
             }
-            transform.position += step * part;
-            velocity = Time.deltaTime > 0f ? step * part / Time.deltaTime : Vector3.zero;
+            transform.position += moved;
+            velocity = Time.deltaTime > 0f ? moved / Time.deltaTime : Vector3.zero;
             return true;
         }
     }
