@@ -68,18 +68,28 @@ public class WorldTests
     }
 
     [Fact]
-    public void GridEnemy_TurnsAtTheWallsOfItsPenInsteadOfWalkingIntoThem()
+    public void GridEnemy_TurnsBothWaysAtRandomAndAtTheWallsOfItsPenInsteadOfWalkingIntoThem()
     {
         Game.Play(1);
+        Random.seed = 3;
         Transform enemy = GameObject.Find("enemy").transform;
+        int freeLeft = 0, freeRight = 0;
+        float yaw = enemy.eulerAngles.y;
+        int turning = 0;
         for (int frame = 0; frame < 1500; frame++)
         {
+            Vector3 ahead = enemy.position + enemy.forward - Scenes.Enemy;
             Game.Run(Scenes.Step);
             Vector3 offset = enemy.position - Scenes.Enemy;
             Assert.InRange(offset.x, -5.01f, 5.01f);
             Assert.InRange(offset.z, -5.01f, 5.01f);
+            float delta = (enemy.eulerAngles.y - yaw + 540f) % 360f - 180f;
+            int turn = Mathf.Abs(delta) < 0.001f ? 0 : System.Math.Sign(delta);
+            if (turn != 0 && turning == 0 && Mathf.Abs(ahead.x) < 5.5f && Mathf.Abs(ahead.z) < 5.5f)
+                _ = turn > 0 ? freeRight++ : freeLeft++;
+            (yaw, turning) = (enemy.eulerAngles.y, turn);
         }
-        Assert.NotEqual(Scenes.Enemy, enemy.position);
+        Assert.True(freeLeft > 0 && freeRight > 0);
     }
 
     [Fact]
