@@ -41,16 +41,22 @@ public class WorldTests
         Assert.Equal("endmenu", Engine.LevelRequested);
     }
 
-    [Fact]
-    public void GridEnemy_WalksOneUnitAndZapsThePlayerJustAhead()
+    /// <summary>Puts the player ahead of the grid enemy, starts play and lets it take its first step and look.</summary>
+    static GameObject EnemyMeetsPlayer(float ahead)
     {
         Game.Load("map1");
         Game.Run(Scenes.Step);
-        Scenes.Goto(Scenes.Enemy.x, 1.05f, Scenes.Enemy.z + 2.4f, 180f);
+        Scenes.Goto(Scenes.Enemy.x, 1.05f, Scenes.Enemy.z + ahead, 180f);
         Game.Click("ok");
         Game.Run(0.5f);
+        return GameObject.Find("sparx2");
+    }
+
+    [Fact]
+    public void GridEnemy_WalksOneUnitAndZapsThePlayerJustAhead()
+    {
+        GameObject spark = EnemyMeetsPlayer(2.4f);
         Assert.Equal(Scenes.Enemy + new Vector3(0f, 0f, 1f), GameObject.Find("enemy").transform.position);
-        GameObject spark = GameObject.Find("sparx2");
         Assert.NotNull(spark);
         Assert.Equal(1f, spark.transform.position.y);
         Assert.Contains("soundZap", Engine.Sounds);
@@ -59,12 +65,7 @@ public class WorldTests
     [Fact]
     public void GridEnemy_ZapsOnlyAPlayerLessThanOneUnitAhead()
     {
-        Game.Load("map1");
-        Game.Run(Scenes.Step);
-        Scenes.Goto(Scenes.Enemy.x, 1.05f, Scenes.Enemy.z + 2.6f, 180f);
-        Game.Click("ok");
-        Game.Run(0.5f);
-        Assert.Null(GameObject.Find("sparx2"));
+        Assert.Null(EnemyMeetsPlayer(2.6f));
     }
 
     [Fact]
