@@ -139,8 +139,6 @@ namespace UnityEngine
 
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
-        public Light light => GetComponent<Light>();
-
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();

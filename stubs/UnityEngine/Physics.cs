@@ -13,14 +13,11 @@ namespace UnityEngine
 
         public bool isTrigger { get; set; }
 
-        /// <summary>Offset of the box from the transform's position.</summary>
-        public Vector3 center { get; set; }
-
         internal virtual Vector3 Size() => Vector3.zero;
 
         internal (Vector3 min, Vector3 max) Box()
         {
-            Vector3 c = transform.position + center, half = Size() / 2f;
+            Vector3 c = transform.position, half = Size() / 2f;
             return (c - half, c + half);
         }
 

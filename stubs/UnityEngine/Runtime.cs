@@ -63,9 +63,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1024;
+        public static int width => 1024;
 
-        public static int height { get; set; } = 768;
+        public static int height => 768;
 
         public static bool lockCursor { get; set; }
 
