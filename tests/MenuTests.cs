@@ -12,20 +12,17 @@ public class MenuTests
         Game.Run(Scenes.Step);
         Assert.Equal("backpic", Engine.Drawn[0].text);
         Assert.Contains("Prepare to face Zombies", Game.Texts());
-        Game.ClickAt(Right, Arrows);
-        Game.Run(Scenes.Step);
-        Assert.Contains("Player controls", Game.Texts());
-        Game.ClickAt(Right, Arrows);
-        Game.Run(Scenes.Step);
-        Assert.Contains("Game code written", Game.Texts());
-        Game.ClickAt(Right, Arrows);
-        Game.Run(Scenes.Step);
-        Assert.Contains("Prepare to face Zombies", Game.Texts());
-        Game.ClickAt(Left, Arrows);
-        Game.Run(Scenes.Step);
-        Assert.Contains("Game code written", Game.Texts());
-        Game.ClickAt(Right, Arrows);
-        Game.Run(Scenes.Step);
+        (float arrow, string page)[] steps =
+        {
+            (Right, "Player controls"), (Right, "Game code written"), (Right, "Prepare to face Zombies"),
+            (Left, "Game code written"), (Right, "Prepare to face Zombies"),
+        };
+        foreach (var (arrow, page) in steps)
+        {
+            Game.ClickAt(arrow, Arrows);
+            Game.Run(Scenes.Step);
+            Assert.Contains(page, Game.Texts());
+        }
         Game.Click("play");
         Assert.Equal("map1", Engine.LevelRequested);
     }

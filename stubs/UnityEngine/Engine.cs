@@ -133,12 +133,7 @@ namespace UnityEngine
                 else if (frame >= r.frame && now >= r.until - 1e-5 && !Step(r))
                     routines.Remove(r);
             Drawn.Clear();
-            foreach (MonoBehaviour b in Behaviours())
-                if (Live(b, true))
-                {
-                    GUI.color = Color.white;
-                    Call(b, "OnGUI", null);
-                }
+            Each("OnGUI", () => GUI.color = Color.white);
             foreach (var d in doomed.ToList())
                 if (now >= d.due)
                 {
@@ -161,11 +156,14 @@ namespace UnityEngine
             Object.Alive(b) && !b.gameObject.destroyed && b.gameObject.inScene && b.gameObject.activeInHierarchy
             && (!started || b.started && b.enabled);
 
-        static void Each(string message)
+        static void Each(string message, Action before = null)
         {
             foreach (MonoBehaviour b in Behaviours())
                 if (Live(b, true))
+                {
+                    before?.Invoke();
                     Call(b, message, null);
+                }
         }
 
         static MethodInfo Method(Type type, string name)
