@@ -166,21 +166,23 @@ public static class Scenes
             Make("spawn", p).tag = "Respawn";
 
         GameObject player = Player(level, startx);
-        GameObject[] zombies = new GameObject[10];
-        zombies[1] = Zombie<zombieChase1, onTriggerbox1>(1);
-        zombies[2] = Zombie<zombieChase2, onTriggerbox2>(2);
-        zombies[3] = Zombie<zombieChase3, onTriggerbox3>(3);
-        zombies[4] = Zombie<zombieChase4, onTriggerbox4>(4);
-        zombies[5] = Zombie<zombieChase5, onTriggerbox5>(5);
-        zombies[6] = Zombie<zombieChase6, onTriggerbox6>(6);
-        zombies[7] = Zombie<zombieChase7, onTriggerbox7>(7);
-        zombies[8] = Zombie<zombieChase8, onTriggerbox8>(8);
-        zombies[9] = Zombie<zombieChase9, onTriggerbox9>(9);
+        // Seven zombies a map, as gameMaster counts them: map1 and map2 hold classes 1-7, map3 and map4 classes 3-9.
+        Func<int, GameObject>[] kinds =
+        {
+            null, Zombie<zombieChase1, onTriggerbox1>, Zombie<zombieChase2, onTriggerbox2>, Zombie<zombieChase3, onTriggerbox3>,
+            Zombie<zombieChase4, onTriggerbox4>, Zombie<zombieChase5, onTriggerbox5>, Zombie<zombieChase6, onTriggerbox6>,
+            Zombie<zombieChase7, onTriggerbox7>, Zombie<zombieChase8, onTriggerbox8>, Zombie<zombieChase9, onTriggerbox9>,
+        };
+        int first = level < 3 ? 1 : 3;
+        GameObject[] zombies = new GameObject[8];
+        for (int n = 1; n <= 7; n++)
+            zombies[n] = kinds[first + n - 1](first + n - 1);
 
         string[] items = { Items[level - 1][0], Items[level - 1][1], "Medic Kit", "Bandage", "Pistol Clip", "Shotgun Ammo" };
         for (int i = 0; i < items.Length; i++)
             Pickup(items[i], Pickup(i), player).AddComponent<rotate>();
-        Pickup("endlevel", EndLevel, player);
+        if (level < 4) // map4 ends at the police car
+            Pickup("endlevel", EndLevel, player);
 
         gameMaster master = player.GetComponent<gameMaster>();
         master.gate_left = Make("gate_left", EndLevel + new Vector3(-3f, 0.5f, -2f));
@@ -189,7 +191,7 @@ public static class Scenes
         master.gate_glow.AddComponent<Light>();
         master.gate_glow.SetActive(false);
         master.wall_gone = Make("wall_gone", EndLevel + new Vector3(0f, 0.5f, -3f));
-        Box(master.wall_gone, new Vector3(6f, 3f, 0.5f));
+        Box(master.wall_gone, new Vector3(6f, 3f, 1.5f));
 
         Make("spawner", Vector3.zero).AddComponent<findSpawns>().player = player;
 

@@ -39,15 +39,18 @@ public class PickupTests
         Face(1);
         Game.Press("e");
         Assert.Equal("Kill the zombies", PlayerGUI.progText);
-        for (int kill = 0; kill < 7; kill++)
-            master.NewSpawnPoint(typeof(Vector3), 0);
+        foreach (GameObject zombie in GameObject.FindGameObjectsWithTag("zombie"))
+        {
+            zombie.SendMessage("ApplyDamage", new Vector3(200f, 0f, 0f));
+            Game.Run(0.1f);
+        }
+        Game.Run(3f);
         Assert.Equal("Get to the exit", PlayerGUI.progText);
-        Game.Run(Scenes.Step);
+        Assert.Equal(1, Game.Count("s_creepy"));
         Assert.Equal(4, gameMaster.map);
         Assert.Equal(290f, master.gate_left.transform.eulerAngles.y, 0.01);
         Assert.Equal(70f, master.gate_right.transform.eulerAngles.y, 0.01);
         Assert.True(master.gate_glow.activeSelf);
-        Assert.Contains("s_creepy", Engine.Sounds);
         Scenes.Goto(Scenes.EndLevel.x, 1.05f, Scenes.EndLevel.z - 1f, 0f);
         Game.Run(0.1f);
         Assert.Contains("s_bling", Engine.Sounds);

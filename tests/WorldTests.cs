@@ -14,7 +14,6 @@ public class WorldTests
             Vector3 mark = GameObject.Find("pos" + k).transform.position + new Vector3(0f, 0f, 1f);
             Assert.True(Vector3.Distance(mark, GameObject.Find("zombie" + k).transform.position) < 0.1f);
         }
-        Assert.Equal(Scenes.ZombieAt(8).z, GameObject.Find("zombie8").transform.position.z, 0.5);
         Scenes.Goto(0f, 1.05f, -30f, 0f);
         Game.Run(1f);
         Vector3 away = GameObject.Find("zombie1").transform.position;
@@ -28,8 +27,14 @@ public class WorldTests
     {
         GameObject player = Game.Play(4);
         GameObject endcamera = Game.Get<exit_policecar>("policecar").endcamera.gameObject;
-        Scenes.Goto(Scenes.PoliceCar.x, 1.05f, Scenes.PoliceCar.z, 0f);
-        Game.Run(0.1f);
+        gameMaster.taskArray[0] = gameMaster.taskArray[1] = gameMaster.taskArray[2] = "x";
+        player.GetComponent<gameMaster>().NewTaskArray(1);
+        Game.Run(Scenes.Step);
+        Scenes.Goto(0f, 1.05f, 58f, 0f);
+        Engine.SetAxis("Vertical", 1f);
+        for (int step = 0; step < 500 && !endcamera.activeSelf; step++)
+            Game.Run(Scenes.Step);
+        Assert.Null(Engine.LevelRequested);
         Assert.True(endcamera.activeSelf);
         Assert.False(player.activeSelf);
         Assert.Contains("s_siren", Engine.Sounds);

@@ -38,15 +38,14 @@ public class ZombieTests
     public void ZombieAvoidance_StuckZombieTurnsItsProbeUntilTheBoxIsClearThenWalksToIt()
     {
         Game.Play(1);
-        for (int k = 1; k <= 9; k++)
+        for (int k = 1; k <= 7; k++)
             Zombie(k).SetActive(k == 5);
         Transform zombie = Zombie(5).transform, probe = zombie.Find("probe");
-        zombie.position = new Vector3(0f, 1f, 50f);
+        zombie.position = new Vector3(0f, 1f, 54f);
         Scenes.Goto(0f, 1.05f, 66f, 180f);
-        Game.Target("wall", new Vector3(0f, 1.5f, 53.5f), new Vector3(6f, 3f, 3f));
         Random.seed = 5;
         Game.Run(2f);
-        Assert.Equal(51.5f, zombie.position.z, 0.05);
+        Assert.Equal(55.75f, zombie.position.z, 0.05);
         Assert.False(onTriggerbox5.boxisClear5);
         Vector3 stuck = zombie.position;
         for (int step = 0; step < 1000 && !onTriggerbox5.boxisClear5; step++)
@@ -107,15 +106,19 @@ public class ZombieTests
     [Fact]
     public void Respawn_EveryZombieComesBackAtASpawnOffsetByItsNumber()
     {
-        Game.Play(2);
-        HideFromZombies();
-        for (int k = 1; k <= 9; k++)
-            Zombie(k).SendMessage("ApplyDamage", Kill);
-        Game.Run(2.6f);
-        for (int k = 1; k <= 9; k++)
+        foreach (int map in new[] { 2, 3 })
         {
-            Vector3 spawn = Zombie(k).transform.position - new Vector3(0f, 0f, 0.3f * k);
-            Assert.Contains(Scenes.Spawns, s => s == spawn);
+            Game.Play(map);
+            HideFromZombies();
+            int first = map < 3 ? 1 : 3;
+            for (int k = first; k < first + 7; k++)
+                Zombie(k).SendMessage("ApplyDamage", Kill);
+            Game.Run(2.6f);
+            for (int k = first; k < first + 7; k++)
+            {
+                Vector3 spawn = Zombie(k).transform.position - new Vector3(0f, 0f, 0.3f * k);
+                Assert.Contains(Scenes.Spawns, s => s == spawn);
+            }
         }
     }
 
@@ -125,19 +128,19 @@ public class ZombieTests
         GameObject player = Game.Play(4);
         HideFromZombies();
         gameMaster master = player.GetComponent<gameMaster>();
-        for (int k = 1; k <= 9; k++)
+        for (int k = 3; k <= 9; k++)
         {
             for (int life = 0; life < 3; life++)
                 master.NewSpawnPoint(typeof(Vector3), k);
             Zombie(k).SendMessage("ApplyDamage", Kill);
         }
         Game.Run(2.6f);
-        for (int k = 1; k <= 9; k++)
+        for (int k = 3; k <= 9; k++)
         {
             Assert.Equal(new Vector3(0f, 0f, 1f + 0.3f * k), Zombie(k).transform.position);
             Zombie(k).SendMessage("ApplyDamage", new Vector3(99f, 0f, 0f));
         }
-        Assert.Equal(9, Game.Count("z_death"));
+        Assert.Equal(7, Game.Count("z_death"));
     }
 
     [Fact]
@@ -145,7 +148,7 @@ public class ZombieTests
     {
         Game.Play(1);
         HideFromZombies();
-        for (int k = 1; k <= 9; k++)
+        for (int k = 1; k <= 7; k++)
         {
             Zombie(k).SendMessage("ApplyDamage", Kill);
             Zombie(k).SendMessage("ApplyDamage", Kill);
@@ -153,10 +156,10 @@ public class ZombieTests
         Game.Run(2.6f);
         Scenes.Goto(0f, 1.05f, -8f, 0f);
         Game.Run(1f);
-        for (int k = 1; k <= 9; k++)
+        for (int k = 1; k <= 7; k++)
             Assert.Equal(Vector3.zero, Zombie(k).transform.position);
-        Assert.Equal(9, Game.Count("z_death"));
-        Assert.Equal(9, Game.Count("z_hurt"));
+        Assert.Equal(7, Game.Count("z_death"));
+        Assert.Equal(7, Game.Count("z_hurt"));
     }
 
     [Fact]
