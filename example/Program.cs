@@ -28,11 +28,16 @@ public static class Program
                 case "release": Engine.Release(rest); break;
                 case "axis": Engine.SetAxis(words[1], Number(words[2])); break;
                 case "click": Engine.Click(Number(words[1]), Number(words[2])); Scenes.Run(Scenes.Step); break;
-                case "goto": Scenes.Goto(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])); break;
+                case "goto": Scenes.Goto(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]), words.Length > 5 ? Number(words[5]) : null); break;
                 case "screen":
                     foreach (DrawnItem d in Engine.Drawn)
                         Console.WriteLine(Scenes.Describe(d));
                     break;
+                case "where":
+                    foreach (string where in Scenes.Where(rest))
+                        Console.WriteLine(where);
+                    break;
+                case "sounds": Console.WriteLine(Scenes.Sounds()); break;
                 case "quit": return;
                 default: Console.WriteLine("unknown command: " + line); break;
             }

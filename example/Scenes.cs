@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -68,17 +70,46 @@ public static class Scenes
         }
     }
 
-    /// <summary>Puts the player at a point and turns it to a yaw, as a mouse look would.</summary>
-    public static void Goto(float x, float y, float z, float yaw)
+    /// <summary>Puts the player at a point and turns it to a yaw, and tilts its camera down by a pitch when given, as a mouse look would.</summary>
+    public static void Goto(float x, float y, float z, float yaw, float? pitch = null)
     {
         Transform player = GameObject.Find("Player").transform;
         player.position = new Vector3(x, y, z);
         player.eulerAngles = new Vector3(0f, yaw, 0f);
+        if (pitch != null)
+            player.Find("Main Camera").localRotation = Quaternion.Euler(pitch.Value, 0f, 0f);
+    }
+
+    static string Number(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
+
+    /// <summary>One line for each object of that name, active or not: where it is, what it plays, its alpha.</summary>
+    public static IEnumerable<string> Where(string name)
+    {
+        foreach (GameObject g in Engine.Objects.Where(o => o.name == name))
+        {
+            Vector3 p = g.transform.position;
+            string line = name + " " + Number(p.x) + " " + Number(p.y) + " " + Number(p.z) + " yaw " + Number(g.transform.eulerAngles.y);
+            if (!g.activeInHierarchy)
+                line += " inactive";
+            if (g.GetComponent<Animation>() is Animation a && a.playing != null)
+                line += " playing " + a.playing;
+            if (g.GetComponent<Renderer>() is Renderer r && r.material.color.a < 1f)
+                line += " alpha " + Number(r.material.color.a);
+            yield return line;
+        }
+    }
+
+    /// <summary>The clips played since the last call, then forgets them; "(muted)" when the listener is silent.</summary>
+    public static string Sounds()
+    {
+        string line = "sounds: " + string.Join(",", Engine.Sounds) + (AudioListener.volume == 0f ? " (muted)" : "");
+        Engine.Sounds.Clear();
+        return line;
     }
 
     public static string Describe(DrawnItem d) =>
         d.what + " " + d.where + " " + (d.text ?? "").Replace("\n", "\\n")
-        + (d.alpha < 1f ? " alpha " + d.alpha.ToString("0.##", CultureInfo.InvariantCulture) : "");
+        + (d.alpha < 1f ? " alpha " + Number(d.alpha) : "");
 
     static GameObject Make(string name, Vector3 position, GameObject parent = null)
     {
@@ -265,7 +296,7 @@ public static class Scenes
         walker.gchecker = Make("gchecker", Start + new Vector3(0f, -0.95f, 0f), player).transform;
         player.AddComponent<menu>();
 
-        GameObject camera = Make("Main Camera", Start + Vector3.up, player);
+        GameObject camera = Make("Main Camera", Start + new Vector3(0f, 0.9f, 0f), player);
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.AddComponent<Animation>();
@@ -288,7 +319,7 @@ public static class Scenes
         (gun.s_reloadgun, gun.s_reloadshotg) = (Clip("s_reloadgun", 1f), Clip("s_reloadshotg", 0.5f));
         (gun.swoosh1, gun.swoosh2, gun.swoosh3) = (Clip("swoosh1", 0.3f), Clip("swoosh2", 0.3f), Clip("swoosh3", 0.3f));
         gun.myStyle = new GUIStyle();
-        camera.AddComponent<headbobbing>();
+        camera.AddComponent<headbobbing>().midpoint = 0.9f;
         camera.AddComponent<CrosshairSimple>().crosshair = Tex("crosshair", 32, 32);
         return player;
     }

@@ -3,7 +3,7 @@ using Xunit;
 
 public class WeaponTests
 {
-    static readonly Vector3 Eye = Scenes.Start + Vector3.up;
+    static readonly Vector3 Eye = Scenes.Start + new Vector3(0f, 0.9f, 0f);
 
     [Fact]
     public void Weapons_SwitchFireReloadScopeLightAndSlash()

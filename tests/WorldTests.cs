@@ -139,10 +139,10 @@ public class WorldTests
         Transform camera = GameObject.Find("Main Camera").transform;
         Engine.SetAxis("Horizontal", 0.5f);
         Game.Run(0.06f);
-        Assert.Equal(1f + Mathf.Sin(0.6f) * 0.06f * 0.5f, camera.localPosition.y, 0.0001);
+        Assert.Equal(0.9f + Mathf.Sin(0.6f) * 0.06f * 0.5f, camera.localPosition.y, 0.0001);
         Engine.SetAxis("Horizontal", 0f);
         Game.Run(Scenes.Step);
-        Assert.Equal(1f, camera.localPosition.y);
+        Assert.Equal(0.9f, camera.localPosition.y, 0.0001);
     }
 
     [Fact]

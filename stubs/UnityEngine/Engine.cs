@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop, and the members the host (example/, tests/) drives it by:
-// build objects, step a frame, feed input, read what the GUI drew, the sounds played and the
-// level LoadLevel asked for. Not part of Unity's API.
+// build objects, step a frame, feed input, read what the GUI drew, the sounds played, the scene's
+// objects and the level LoadLevel asked for. Not part of Unity's API.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +26,9 @@ namespace UnityEngine
 
         /// <summary>The level Application.LoadLevel asked for; the host loads it and clears this.</summary>
         public static string LevelRequested;
+
+        /// <summary>The scene's objects, inactive ones included.</summary>
+        public static IEnumerable<GameObject> Objects => objects;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Routine> routines = new List<Routine>();
