@@ -40,12 +40,12 @@ public class zombieChase2 : MonoBehaviour
 	private float pause;
 	private bool canRespawn;
 	/// <summary>
-	/// Runs only while canRespawn is true; ApplyDamage clears it when the spawn point comes back as
-	/// Vector3.zero, which freezes this zombie for good.
+	/// Runs only while alive and canRespawn is true; ApplyDamage clears it when the spawn point
+	/// comes back as Vector3.zero, which freezes this zombie for good.
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		if (!canRespawn)
+		if (!canRespawn || hpoints <= 0)
 		{
 			return;
 		}

@@ -47,7 +47,7 @@ using System.Collections;
 	private bool canRespawn;
 	
 	public void FixedUpdate(){
-		if(!canRespawn){
+		if(!canRespawn || hpoints <= 0){
 			return;
 		}
 		
@@ -70,7 +70,7 @@ using System.Collections;
 		
 		RaycastHit hit;
 		// Movement and attacks happen only while the ray reaches the player; otherwise the zombie
-		// does nothing this step.
+		// idles and growls.
 		if (Physics.Raycast (rayOrigin, rayDirection, out hit, VisionDistance, layermaskz) && hit.collider.gameObject == player) {
 			movementDirection = rayDirection;
 			movementDirection.y = 0;
@@ -103,11 +103,11 @@ using System.Collections;
 						Walk();
 					}
 				}
-			}else{
-				animation.CrossFade("Z_idle2");
-				if(audio.isPlaying == false){
-					SelectAudioClip("growl");
-				}
+			}
+		}else{
+			animation.CrossFade("Z_idle2");
+			if(audio.isPlaying == false){
+				SelectAudioClip("growl");
 			}
 		}
 	}

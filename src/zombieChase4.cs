@@ -53,7 +53,7 @@ public class zombieChase4 : MonoBehaviour
 	
 	public virtual void FixedUpdate ()
 	{
-		if (!canRespawn) { return; }
+		if (!canRespawn || hpoints <= 0) { return; }
 		    if ((transform.position.y < -10))
 		    {
 		        var pos = transform.position;

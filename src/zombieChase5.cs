@@ -49,7 +49,7 @@ public class zombieChase5 : MonoBehaviour {
 	private bool canRespawn;
 
 	public void FixedUpdate(){ //Avoid too many Raycast(AI) calls per moments between each updates
-		if(canRespawn == false) return;
+		if(canRespawn == false || hpoints <= 0) return;
 		Vector3 endcast;
 		float rayDist;
 		
@@ -68,8 +68,7 @@ public class zombieChase5 : MonoBehaviour {
 		movementDirection = Vector3.zero;
 		RaycastHit hit;
 		
-		if (Physics.Raycast (endcast, fwd, out hit, VisionDistance, mask)) { //Visibility of target
-			if(hit.collider.gameObject == player){
+		if (Physics.Raycast (endcast, fwd, out hit, VisionDistance, mask) && hit.collider.gameObject == player){ //Visibility of target
 				movementDirection = (fwd);
 				movementDirection.y = 0;
 				movementDirection = movementDirection.normalized; //Movement speed can vary
@@ -100,13 +99,11 @@ public class zombieChase5 : MonoBehaviour {
 						Walk();
 					}
 				}
-			}
-			else{ //Not visible
-				animation.CrossFade("Z_idle2");
-				if(audio.isPlaying == false) 
-					SelectAudioClip("growl");
-			}
-			
+		}
+		else{ //Not visible
+			animation.CrossFade("Z_idle2");
+			if(audio.isPlaying == false) 
+				SelectAudioClip("growl");
 		}
 	}
 	public void Walk(){

@@ -43,7 +43,7 @@ public class zombieChase7 : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		if ( !canRespawn )
+		if ( !canRespawn || hpoints <= 0 )
 		{
 			return;
 		}
@@ -111,14 +111,14 @@ public class zombieChase7 : MonoBehaviour
 					return;
 				}
 			}
-			else
+		}
+		else
+		{
+			GetComponent<Animation>().CrossFade( "Z_idle2" );
+			if ( !GetComponent<AudioSource>().isPlaying )
 			{
-				GetComponent<Animation>().CrossFade( "Z_idle2" );
-				if ( !GetComponent<AudioSource>().isPlaying )
-				{
-					SelectAudioClip( "growl" );
-					return;
-				}
+				SelectAudioClip( "growl" );
+				return;
 			}
 		}
 	}

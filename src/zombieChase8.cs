@@ -52,7 +52,7 @@ using System.Collections;
 	
 		public virtual void FixedUpdate() 
 	{
-		if (!(canRespawn)) {
+		if (!(canRespawn) || hpoints <= 0) {
 			return;
 		}
 
@@ -121,12 +121,12 @@ using System.Collections;
 						}
 
 				}
+			}
 			} else {
 					animation.CrossFade("Z_idle2");
 					if (!(audio.isPlaying)) {
 					SelectAudioClip("growl");
 				}
-			}
 			}
 		}
 

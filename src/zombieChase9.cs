@@ -43,7 +43,7 @@ public class zombieChase9 : MonoBehaviour
 
 	public virtual void FixedUpdate() 
 	{
-		if (!canRespawn) {
+		if (!canRespawn || hpoints <= 0) {
 			return;
 		}
 		if (transform.position.y < -10) {
@@ -96,10 +96,10 @@ public class zombieChase9 : MonoBehaviour
 					animation.CrossFade("Z_walk1");
 					Walk();
 				}
-			} else {
-				animation.CrossFade("Z_idle2");
-				if (!audio.isPlaying) SelectAudioClip("growl");
 			}
+		} else {
+			animation.CrossFade("Z_idle2");
+			if (!audio.isPlaying) SelectAudioClip("growl");
 		}
 	}
 

@@ -82,7 +82,7 @@ public class zombieChase1 : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		if (!canRespawn)
+		if (!canRespawn || hpoints <= 0)
 		{
 			return;
 		}
@@ -148,13 +148,13 @@ public class zombieChase1 : MonoBehaviour
 					Walk();
 				}
 			}
-			else
+		}
+		else
+		{
+			animation.CrossFade("Z_idle2");
+			if (!audio.isPlaying)
 			{
-				animation.CrossFade("Z_idle2");
-				if (!audio.isPlaying)
-				{
-					SelectAudioClip("growl");
-				}
+				SelectAudioClip("growl");
 			}
 		}
 	}

@@ -79,7 +79,7 @@ public class zombieChase6 : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		if (!canRespawn)
+		if (!canRespawn || hpoints <= 0)
 		{
 			return;
 		}
@@ -143,13 +143,13 @@ public class zombieChase6 : MonoBehaviour
 					Walk();
 				}
 			}
-			else
+		}
+		else
+		{
+			animation.CrossFade("Z_idle2");
+			if (!audio.isPlaying)
 			{
-				animation.CrossFade("Z_idle2");
-				if (!audio.isPlaying)
-				{
-					SelectAudioClip("growl");
-				}
+				SelectAudioClip("growl");
 			}
 		}
 	}

@@ -32,6 +32,15 @@ public class ZombieTests
         Assert.Equal(at, zombie.position);
         Assert.Equal("Z_idle2", zombie.GetComponent<Animation>().playing);
         Assert.NotEqual(facing.eulerAngles.y, zombie.eulerAngles.y);
+        foreach (int map in new[] { 1, 3 })
+        {
+            Game.Play(map);
+            Game.Run(0.5f);
+            HideFromZombies();
+            Game.Run(0.1f);
+            for (int k = map; k < map + 7; k++)
+                Assert.Equal("Z_idle2", Zombie(k).GetComponent<Animation>().playing);
+        }
     }
 
     [Fact]
@@ -104,7 +113,7 @@ public class ZombieTests
     }
 
     [Fact]
-    public void Respawn_EveryZombieComesBackAtASpawnOffsetByItsNumber()
+    public void Respawn_EveryZombieWaitsHarmlesslyThenComesBackAtASpawnOffsetByItsNumber()
     {
         foreach (int map in new[] { 2, 3 })
         {
@@ -113,7 +122,12 @@ public class ZombieTests
             int first = map < 3 ? 1 : 3;
             for (int k = first; k < first + 7; k++)
                 Zombie(k).SendMessage("ApplyDamage", Kill);
-            Game.Run(2.6f);
+            Game.Run(0.5f);
+            Scenes.Goto(0f, 1.05f, 1f, 180f);
+            Game.Run(0.9f);
+            Assert.Equal(100f, PlayerGUI.health);
+            HideFromZombies();
+            Game.Run(1.2f);
             for (int k = first; k < first + 7; k++)
             {
                 Vector3 spawn = Zombie(k).transform.position - new Vector3(0f, 0f, 0.3f * k);
