@@ -140,8 +140,8 @@ public class zombieChase2 : MonoBehaviour
 	{
 		float dist;
 		dist = Vector3.Distance(transform.position, oldPosition);
-		// Moving under 0.005 units per call counts as stuck; after more than 1 second of
-		// accumulated stuck time the zombie switches to AvoidSequence.
+		// Moving under 0.005 units per call counts as stuck; after more than 1 second stuck in a
+		// row the zombie switches to AvoidSequence.
 		if (dist < 0.005f)
 		{
 			walktimer = walktimer + Time.deltaTime;
@@ -150,6 +150,7 @@ public class zombieChase2 : MonoBehaviour
 				isAvoiding = true;
 			}
 		}
+		else if (!isAvoiding) walktimer = 0;
 		if (isAvoiding)
 		{
 			AvoidSequence();
@@ -257,9 +258,8 @@ public class zombieChase2 : MonoBehaviour
 		}
 		if (stage == 4)
 		{
-			// t is drawn again every frame, so the idle time in stage 4 is not one fixed value
-			// between 3 and 9.
-			t = UnityEngine.Random.Range(3, 10);
+			// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+			if (walktimer == 0) t = UnityEngine.Random.Range(3, 10);
 			animation.CrossFade("Z_idle2");
 			walktimer = walktimer + Time.deltaTime;
 			if (walktimer > t)

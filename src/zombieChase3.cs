@@ -117,13 +117,13 @@ using System.Collections;
 		float distToOldPos = Vector3.Distance(transform.position,oldPosition);
 		
 		// Being stuck is judged by barely moving since the last update; after more than 1 second
-		// of accumulated stuck time the avoidance sequence takes over.
+		// stuck in a row the avoidance sequence takes over.
 		if (distToOldPos < 0.005f){
 			walktimer += Time.deltaTime;
 			if (walktimer > 1){
 				isAvoiding=true;
 			}
-		}
+		} else if (!isAvoiding) walktimer = 0;
 
 		if (isAvoiding){
 			AvoidSequence();
@@ -231,9 +231,8 @@ using System.Collections;
 		
 		//if search is not working....
 		if (stage == 4){
-			// t is redrawn every step, so the wait threshold changes each frame rather than being
-			// fixed once.
-			t = Random.Range(3,10);//random find time
+			// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+			if(walktimer == 0) t = Random.Range(3,10);//random find time
 			animation.CrossFade("Z_idle2");
 			walktimer +=Time.deltaTime;
 			if(walktimer >t){ //after ¤ecided amount of time look for player

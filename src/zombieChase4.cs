@@ -137,14 +137,16 @@ public class zombieChase4 : MonoBehaviour
 	public virtual void Walk ()
 	{
 		var distance = Vector3.Distance(transform.position, oldPosition);
-		// Moving less than 0.005 units since the last Walk accumulates stuck time; after more than
-		// one second the avoid sequence takes over until stage 3 clears isAvoiding.
+		// Moving less than 0.005 units since the last Walk adds stuck time, and a free step clears
+		// it; after more than one second the avoid sequence takes over until stage 3 clears
+		// isAvoiding.
 		if(distance < 0.005f)
 		{
 				walktimer += Time.deltaTime;
 				if (walktimer > 1)
 					isAvoiding = true;
 		}
+		else if (!isAvoiding) walktimer = 0;
 		if (isAvoiding)
 		{
 			AvoidSequence();
@@ -250,9 +252,8 @@ public class zombieChase4 : MonoBehaviour
 		}
 		if (stage == 4)
 		{
-			// Redrawn every step, so the idle length is compared against a fresh random 3..9 each
-			// time rather than a fixed wait.
-			t = Random.Range(3,10);
+			// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+			if (walktimer == 0) t = Random.Range(3,10);
 			animation.CrossFade("Z_idle2");
 		    walktimer += Time.deltaTime;
 		    if (walktimer > t)

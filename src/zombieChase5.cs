@@ -116,7 +116,7 @@ public class zombieChase5 : MonoBehaviour {
 			if (walktimer > 1){ //Triggers AvoidSequence if far removed from objective
 				isAvoiding = true;
 			}
-		}
+		} else if (!isAvoiding) walktimer = 0;
 		
 		if (isAvoiding == true){
 			AvoidSequence();
@@ -215,9 +215,8 @@ public class zombieChase5 : MonoBehaviour {
   		 }
 	//Standing pause between getting out of Avoidance and resuming following
  		if (stage == 4){ 
- 			// t is redrawn every step, so the idle length is not fixed but ends on the first step
- 			// where the timer beats a fresh draw of 3 to 9.
- 			t = Random.Range(3,10);
+ 			// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+ 			if(walktimer == 0) t = Random.Range(3,10);
  			animation.CrossFade("Z_idle2");
  			walktimer += Time.deltaTime;
  			if (walktimer > t){

@@ -136,6 +136,7 @@ public class zombieChase7 : MonoBehaviour
 				isAvoiding = true;
 			}
 		}
+		else if ( !isAvoiding ) walktimer = 0f;
 		if ( isAvoiding )
 		{
 			AvoidSequence();
@@ -242,9 +243,8 @@ public class zombieChase7 : MonoBehaviour
 		}
 		if ( stage == 4 )
 		{
-			// A new wait between 3 and 9 seconds is drawn every frame while idling, so the actual
-			// wait is not a single fixed draw.
-			t = UnityEngine.Random.Range( 3, 10 );
+			// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+			if ( walktimer == 0f ) t = UnityEngine.Random.Range( 3, 10 );
 			GetComponent<Animation>().CrossFade( "Z_idle2" );
 			walktimer += Time.deltaTime;
 			if ( walktimer > (float)t )
@@ -408,13 +408,14 @@ public class zombieChase7 : MonoBehaviour
 
 	public virtual void ChangeKinematic( object flag )
 	{
-		object property = UnityRuntimeServices.GetProperty( this, "GameObject" );
+		object property = GetComponentsInChildren( typeof(Rigidbody) );
 		Rigidbody[] componentsInChildren = (Rigidbody[])( ( (!(property is Rigidbody[])) ? RuntimeServices.Coerce( property, typeof(Rigidbody[]) ) : property ) );
 		componentsInChildren = (Rigidbody[])GetComponentsInChildren( typeof(Rigidbody) );
 		Rigidbody[] array = componentsInChildren;
 		for ( int i = 0; i < array.Length; i++ )
 		{
-			GetComponent<Rigidbody>().velocity = Vector3.zero;
+			array[i].isKinematic = (bool)flag;
+			array[i].velocity = Vector3.zero;
 		}
 	}
 

@@ -140,7 +140,7 @@ using System.Collections;
 				if (walktimer > 1.0f) {
 					isAvoiding = true;
 				}
-			} 
+			} else if (!isAvoiding) walktimer = 0;
 
 			if (!(isAvoiding)) {
 				oldPosition = transform.position;
@@ -231,9 +231,8 @@ using System.Collections;
 					}
 			}
 			if (stage == 4) {
-				// A new 3..9 s limit is drawn every frame, so the wait ends as soon as walktimer
-				// passes the value drawn on that frame.
-				t = UnityEngine.Random.Range(3,10);
+				// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+				if (walktimer == 0) t = UnityEngine.Random.Range(3,10);
 				animation.CrossFade("Z_idle2");
 				walktimer += Time.deltaTime;
 				if (walktimer > t) {

@@ -107,14 +107,13 @@ public class zombieChase9 : MonoBehaviour
 	{
 		var travelDist = Vector3.Distance(transform.position, oldPosition);
 		// Less than 0.005 units moved since the last normal step counts as stuck; after more than
-		// a second of stuck frames the avoid sequence takes over. walktimer is not reset by later
-		// movement, only inside AvoidSequence.
+		// a second of stuck frames in a row the avoid sequence takes over.
 		if (travelDist < 0.005f) {
 			walktimer += Time.deltaTime;
 			if (walktimer > 1.0f) {
 				isAvoiding = true;
 			}
-		}
+		} else if (!isAvoiding) walktimer = 0;
 		if (isAvoiding) {
 			AvoidSequence();
 		} else {
@@ -198,9 +197,8 @@ public class zombieChase9 : MonoBehaviour
 			}
 		}
 		if (stage == 4) {
-			// Redrawn every frame in this stage, so the idle ends once walktimer passes that
-			// frame's draw of 3 to 9 seconds.
-			t = UnityEngine.Random.Range(3, 10);
+			// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+			if (walktimer == 0) t = UnityEngine.Random.Range(3, 10);
 			animation.CrossFade("Z_idle2");
 			walktimer += Time.deltaTime;
 			if (walktimer > t) {

@@ -172,6 +172,7 @@ public class zombieChase1 : MonoBehaviour
 				isAvoiding = true;
 			}
 		}
+		else if (!isAvoiding) walktimer = 0f;
 		if (isAvoiding)
 		{
 			AvoidSequence();
@@ -279,8 +280,8 @@ public class zombieChase1 : MonoBehaviour
 		}
 		if (stage == 4)
 		{
-			// The wait is drawn again every step, from 3 to 9 seconds.
-			t = UnityEngine.Random.Range(3, 10);
+			// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+			if (walktimer == 0) t = UnityEngine.Random.Range(3, 10);
 			animation.CrossFade("Z_idle2");
 			walktimer += Time.deltaTime;
 			if (walktimer > (float)t)

@@ -167,6 +167,7 @@ public class zombieChase6 : MonoBehaviour
 				isAvoiding = true;
 			}
 		}
+		else if (!isAvoiding) walktimer = 0f;
 		if (isAvoiding)
 		{
 			AvoidSequence();
@@ -273,9 +274,8 @@ public class zombieChase6 : MonoBehaviour
 		}
 		if (stage == 4)
 		{
-			// t is redrawn each step, so the idle limit changes every frame between 3 and 9
-			// seconds.
-			t = UnityEngine.Random.Range(3, 10);
+			// Drawn once, as the stage starts with walktimer at 0, so the idle lasts 3 to 9 seconds.
+			if (walktimer == 0) t = UnityEngine.Random.Range(3, 10);
 			animation.CrossFade("Z_idle2");
 			walktimer += Time.deltaTime;
 			if (!(walktimer <= (float)t))
