@@ -270,7 +270,8 @@ public class PlayerGUI : MonoBehaviour
                 UnityRuntimeServices.Invoke(typeof(GUI), "Button", buttonArgs, typeof(MonoBehaviour));
                 if (time > 0f)
                 {
-                    time = time - Time.deltaTime;
+                    // OnGUI runs for more than one event a frame, so only the repaint counts down.
+                    if (Event.current.type == EventType.Repaint) time = time - Time.deltaTime;
                     // Flash alpha follows time, so it fades from opaque to clear as time falls.
                     alpha = time;
                     GUI.color = new Color(1f, 1f, 1f, this.alpha);

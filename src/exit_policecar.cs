@@ -71,7 +71,8 @@ public class exit_policecar : MonoBehaviour
 		txt = "Congratulations!\n\nYou made it to the police car\n";
 		txt = txt + "and escaped with your life!\n\n";
 		GUI.Label(new Rect(width / 2 - 140, height / 2 - 100, 280, 100), txt, button_tx1);
-		time += Time.deltaTime * 0.1f;
+		// OnGUI runs for more than one event a frame, so only the repaint moves the fade on.
+		if (Event.current.type == EventType.Repaint) time += Time.deltaTime * 0.1f;
 		print("time=" + time);
 		float fade = default;
 		if (time > 0 && time < 1f)

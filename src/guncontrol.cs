@@ -93,6 +93,8 @@ public class guncontrol : MonoBehaviour {
 			curGun = "Knife";		
 			knife.renderer.enabled = true;
 			drawCrosshairs = false;
+			drawScope = false;
+			Camera.main.fieldOfView = 60;
 			animation.Play("gunsup");
 		}
 				
@@ -299,8 +301,10 @@ public class guncontrol : MonoBehaviour {
 		float wt =  (audio.clip.length * 0.7f);	// most of the reload sound's length
 		yield return new WaitForSeconds (wt);			// hide our weapon until done..we want the user to have to wait!
 		audio.Stop();
-		animation.Play("gunsup");						// up - show it
-		drawCrosshairs = true;
+		if(curGun == "Pistol") {						// unless another weapon was drawn meanwhile
+			animation.Play("gunsup");						// up - show it
+			drawCrosshairs = true;
+		}
 		drawReloading = false;							// stop drawing "Reloading"
 	}
 	
@@ -333,8 +337,10 @@ public class guncontrol : MonoBehaviour {
 		float wt =  times * audio.clip.length;	// for each time
 		yield return new WaitForSeconds (wt);
 		audio.Stop();										// stop it from looping
-		animation.Play("gunsup");
-		drawCrosshairs = true;
+		if(curGun == "Shotgun") {						// unless another weapon was drawn meanwhile
+			animation.Play("gunsup");
+			drawCrosshairs = true;
+		}
 		drawReloading = false;							// stop drawing "Reloading"
 		// Reset so the guard above does not reject the next reload.
 		times = 0;

@@ -41,9 +41,9 @@ public class pickmeUp : MonoBehaviour {
      					float angleToObject  = Quaternion.LookRotation(vectorToTarget).eulerAngles.y;
      					float myangle = player.transform.eulerAngles.y;
 
-   						float x = Mathf.Abs(angleToObject - myangle);
-						// Compares raw yaw values only; a difference of 15 degrees or more hides
-						// the prompt.
+   						float x = Mathf.Abs(Mathf.DeltaAngle(angleToObject, myangle));
+						// A yaw difference of 15 degrees or more, the short way round, hides the
+						// prompt.
 						if(x >= 15)return;
 						
 						showGUI = true;
@@ -122,10 +122,12 @@ public class pickmeUp : MonoBehaviour {
 				gameMaster.taskArray[1] = "x";
 				player.SendMessage("NewTaskArray", 1);
 				}
-				audio.clip = s_bling;
-				audio.Play();
-				// Clearing and deactivating stops Update, so the item cannot be taken twice.
+				// The bling plays at the item's spot, since deactivating would cut this object's audio.
+				AudioSource.PlayClipAtPoint(s_bling, transform.position);
+				// Clearing and deactivating stops Update, so the item cannot be taken twice; the
+				// destroy is queued first, as deactivating also ends this coroutine.
 				item = string.Empty;
+				Destroy(gameObject, 1.3f);
 				gameObject.SetActive(false);
 				yield return new WaitForSeconds(1.3f);
 				Destroy(gameObject);

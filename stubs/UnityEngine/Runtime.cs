@@ -1,6 +1,6 @@
-// Stand-in for Unity's GUI, textures, Screen, Time, Input, Application and Debug. The GUI records
-// what it draws in Engine.Drawn; Button is true when this frame's click is inside its rect.
-// Input reads the keys, buttons, axes and click the host feeds through Engine.
+// Stand-in for Unity's GUI, GUI events, textures, Screen, Time, Input, Application and Debug. The
+// GUI records what it draws in Engine.Drawn; Button is true when this frame's click is inside its
+// rect. Input reads the keys, buttons, axes and click the host feeds through Engine.
 using System;
 using System.Collections.Generic;
 
@@ -59,6 +59,16 @@ namespace UnityEngine
             Draw("button", position, text);
             return Engine.click is (float x, float y) && position.Contains(x, y);
         }
+    }
+
+    public enum EventType { Repaint }
+
+    /// <summary>The event OnGUI handles; the stand-in calls OnGUI once a frame, as its repaint.</summary>
+    public class Event
+    {
+        public static Event current { get; } = new Event();
+
+        public EventType type => EventType.Repaint;
     }
 
     public static class Screen
